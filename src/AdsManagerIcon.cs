@@ -439,7 +439,7 @@ public class AdsManagerIcon : MonoBehaviour
 	public void ImPrepara()
 	{
 		// imobile 使用確率が1未満である場合は処理しない.
-		if(C_AdsDataIcon.ImSpotId == null && C_AdsDataIcon.iRateIm <= 0)
+		if(C_AdsDataIcon.ImSpotId == null || C_AdsDataIcon.iRateIm <= 0)
 		{
 			C_AdsDataIcon.bUseIm = false;
 			C_AdsDataIcon.iRateIm = 0;

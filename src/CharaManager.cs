@@ -47,6 +47,9 @@ public class CharaManager : CharaDeclaration {
 	/// </summary>
 	private void OnValidate( ) {
 
+		if( AnimeDebugFlg == true ) {
+			ChangeCharaStand( DebugCType );
+		}
 	}
 
 	/// <summary>
@@ -72,6 +75,9 @@ public class CharaManager : CharaDeclaration {
 	/// </summary>
 	public void StopAnimation( ) {
 
+		if( null != Am ) {
+			Am.Stop();
+		}
 	}
 
 	/// <summary>
