@@ -7,9 +7,9 @@ public class AdsDataClass
 	public enum enumAdsPosH { TOP, BOTTOM }
 	public enum enumAdsPosW { LEFT, CENTER, RIGHT }
 
-//バナー広告データ
+//バナー・アイコン共通の広告データ
 	[Serializable]
-	public class AdsDataBanner
+	public class AdsDataBase
 	{
 		public	int					iNumber;			//AdsManager内の番号
 
@@ -19,14 +19,11 @@ public class AdsDataClass
 		public	int					iMarginBottom;
 
 	//出現率と表示数
-		public	int					iRateAdfuri;
 		public	int					iRateNend;
 		public	int					iRateIm;
-		public	int					iDispNumAdfuri;
 		public	int					iDispNumNend;
 		public	int					iDispNumIm;
 
-		public	bool				bUseAdfuri;
 		public	bool				bUseNend;
 		public	bool				bUseIm;
 		public	bool				bImPrepara;
@@ -36,7 +33,6 @@ public class AdsDataClass
 
 	//Nend
 		public	GameObject			goNend;				//プレハブ
-		public	NendAdBanner		gcNend;
 		public	string				NendApiKey;
 		public	int					NendSpotId;
 		public	string				NendApiKey_Android;
@@ -50,49 +46,26 @@ public class AdsDataClass
 		public	int					iImCtrlId;
 	}
 
+//バナー広告データ
+	[Serializable]
+	public class AdsDataBanner : AdsDataBase
+	{
+		public	int					iRateAdfuri;
+		public	int					iDispNumAdfuri;
+		public	bool				bUseAdfuri;
+		public	NendAdBanner		gcNend;
+	}
+
 //アイコン広告データ
 	[Serializable]
-	public class AdsDataIcon
+	public class AdsDataIcon : AdsDataBase
 	{
-		public	int					iNumber;			//AdsManager内の番号
-
-		public	float				fSwitchTime;		//切り替え時間(秒)
-		public	enumAdsPosH			E_AdsPosH;
 		public	enumAdsPosW			E_AdsPosW;
-		public	int					iMarginTop;
-		public	int					iMarginBottom;
 		public	int					iMarginLeft;
 		public	int					iMarginRight;
 		public	int					iIconSize;			//47～57
 		public	int					iIconNum;			//1～5
-
-	//出現率と表示数
-		public	int					iRateNend;
-		public	int					iRateIm;
-		public	int					iDispNumNend;
-		public	int					iDispNumIm;
-
-		public	bool				bUseNend;
-		public	bool				bUseIm;
-		public	bool				bImPrepara;
-
-		public	string				strNowAdn;
-		public	string				strPrevAdn;
-
-	//Nend
-		public	GameObject			goNend;				//プレハブ
 		public	NendAdIcon			gcNend;
-		public	string				NendApiKey;
-		public	int					NendSpotId;
-		public	string				NendApiKey_Android;
-		public	int					NendSpotId_Android;
-		public	string				NendApiKey_iOS;
-		public	int					NendSpotId_iOS;
-
-	//iモバイル
-		public	string				ImSpotId;
-		public	string				ImSpotId_Android;
-		public	int					iImCtrlId;
 		public	IMobileIconParams	IMobileIconParams	=	new IMobileIconParams();	//ImPrepara()で設定
 	}
 
