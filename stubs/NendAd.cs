@@ -6,7 +6,7 @@ namespace NendAd
 {
 	public enum BannerSize { SIZE_320X50 }
 	public enum Gravity { TOP, BOTTOM, LEFT, RIGHT, CENTER_HORIZONTAL }
-	public enum Orientation { PORTRAIT, LANDSCAPE }
+	public enum Orientation { PORTRAIT }
 
 	[System.Serializable]
 	public class Margin

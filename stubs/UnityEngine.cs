@@ -29,7 +29,6 @@ namespace UnityEngine
 		public static Object Instantiate( Object original ) {
 			GameObject goOriginal = (GameObject)original;
 			GameObject goCopy = new GameObject( goOriginal.name + "(Clone)" );
-			goCopy.SetActive( goOriginal.activeSelf );
 			foreach( Component c in goOriginal.components ) {
 				if( c is Transform ) {
 					continue;
