@@ -290,7 +290,8 @@ public class AdsManagerBanner : MonoBehaviour
 				//再表示
 					else {
 						if( bShow ) {
-							setDispersion();
+							// Drawn again on the next frame, so a draw that only imobile can win does not recurse.
+							Invoke( "setDispersion" , 0.0f );
 						}
 					}
 				}

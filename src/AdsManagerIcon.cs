@@ -439,7 +439,7 @@ public class AdsManagerIcon : MonoBehaviour
 	public void ImPrepara()
 	{
 		// imobile 使用確率が1未満である場合は処理しない.
-		if(C_AdsDataIcon.ImSpotId == null || C_AdsDataIcon.iRateIm <= 0)
+		if(C_AdsDataIcon.ImSpotId == null || C_AdsDataIcon.ImSpotId == "" || C_AdsDataIcon.iRateIm <= 0)
 		{
 			C_AdsDataIcon.bUseIm = false;
 			C_AdsDataIcon.iRateIm = 0;
@@ -732,7 +732,8 @@ public class AdsManagerIcon : MonoBehaviour
 					// 表示設定の場合はNend同様の抽選を行う.
 					if(bShow)
 					{
-						setDispersion();
+						// Drawn again on the next frame, so a draw that only imobile can win does not recurse.
+						Invoke("setDispersion", 0.0f);
 					}
 				}
 

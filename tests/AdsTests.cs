@@ -163,13 +163,13 @@ public class AdsTests : IDisposable
 		AdsManagerBanner banner = Banner( imSpot: "second-spot" );
 		AdsManagerIcon noRate = Icon();
 		noRate.C_AdsDataIcon.iRateIm = 0;
-		AdsManagerIcon nullSpot = Icon( imSpot: null );
+		AdsManagerIcon emptySpot = Icon( imSpot: "" );
 		AdsManagerIcon icon = Icon( imSpot: "third-spot" );
-		Start( 320, 480, new[] { noSpot, banner }, new[] { noRate, nullSpot, icon } );
+		Start( 320, 480, new[] { noSpot, banner }, new[] { noRate, emptySpot, icon } );
 
 		Assert.Equal( ( false, 0 ), ( noSpot.C_AdsDataBanner.bUseIm, noSpot.C_AdsDataBanner.iRateIm ) );
 		Assert.Equal( ( false, 0 ), ( noRate.C_AdsDataIcon.bUseIm, noRate.C_AdsDataIcon.iRateIm ) );
-		Assert.Equal( ( false, 0 ), ( nullSpot.C_AdsDataIcon.bUseIm, nullSpot.C_AdsDataIcon.iRateIm ) );
+		Assert.Equal( ( false, 0 ), ( emptySpot.C_AdsDataIcon.bUseIm, emptySpot.C_AdsDataIcon.iRateIm ) );
 		Assert.Equal( "second-spot", Im( banner.C_AdsDataBanner.iImCtrlId ).spotId );
 		Assert.Equal( "third-spot", Im( icon.C_AdsDataIcon.iImCtrlId ).spotId );
 		Assert.Equal( 2, icon.C_AdsDataIcon.iNumber );
@@ -198,6 +198,26 @@ public class AdsTests : IDisposable
 		Time.Play( 100 );
 		Assert.Equal( "", Shown( cb ) );
 		Assert.Equal( "Now Adn => Hide\n", ads.CArr_AdsDebugBanner[0].strNowAdn );
+	}
+
+	[Fact]
+	public void ImobileDrawnBeforeItIsPreparedIsDrawnAgainOnTheNextFrame()
+	{
+		AdsManagerBanner banner = Banner( bAdfuri: false, bNend: false );
+		AdsManagerIcon icon = Icon();
+		icon.C_AdsDataIcon.iRateNend = 0;
+		Start( 320, 480, new[] { banner }, new[] { icon } );
+		AdsDataClass.AdsDataBanner cb = banner.C_AdsDataBanner;
+		AdsDataClass.AdsDataIcon ci = icon.C_AdsDataIcon;
+		cb.bImPrepara = ci.bImPrepara = false;
+
+		banner.setDispersion();
+		icon.setDispersion();
+		Assert.False( Im( cb.iImCtrlId ).visible || Im( ci.iImCtrlId ).visible );
+
+		cb.bImPrepara = ci.bImPrepara = true;
+		Time.Play( 0 );
+		Assert.True( Im( cb.iImCtrlId ).visible && Im( ci.iImCtrlId ).visible );
 	}
 
 	[Fact]
