@@ -577,7 +577,7 @@ public class AdsManagerIcon : MonoBehaviour
 				if(0 < C_AdsDataIcon.iIconSize)
 				{
 					// 端末の縦幅からマージンとサイズを比率をかけて引き、縦の表示位置を求める.
-					iPlacyY = (int)(AdsManager.instance.C_AdsDeviceInfo.iHDensity - (float)(iBottomTmp + C_AdsDataIcon.iIconSize) * AdsManager.instance.C_AdsDeviceInfo.fRatioCalc);
+					iPlacyY = (int)(AdsManager.instance.C_AdsDeviceInfo.iHDensity - (iBottomTmp + C_AdsDataIcon.iIconSize) * AdsManager.instance.C_AdsDeviceInfo.fRatioCalc);
 
 					// 補正の補正.（縦）.
 					iPlacyY = iPlacyY + AdsManager.instance.C_AdsDeviceInfo.iAddMarginTop;
@@ -585,7 +585,7 @@ public class AdsManagerIcon : MonoBehaviour
 				else
 				{
 					// 端末の縦幅からマージンとサイズを比率をかけて引き、縦の表示位置を求める.
-					iPlacyY = (int)(AdsManager.instance.C_AdsDeviceInfo.iHDensity - (float)(iBottomTmp + 50) * AdsManager.instance.C_AdsDeviceInfo.fRatioCalc);
+					iPlacyY = (int)(AdsManager.instance.C_AdsDeviceInfo.iHDensity - (iBottomTmp + 50) * AdsManager.instance.C_AdsDeviceInfo.fRatioCalc);
 
 					// 補正の補正.（縦）.
 					iPlacyY = iPlacyY + AdsManager.instance.C_AdsDeviceInfo.iAddMarginTop;
@@ -595,7 +595,7 @@ public class AdsManagerIcon : MonoBehaviour
 				if(0 < iTopTmp)
 				{
 					// ディスプレイ密度比により変動する情報に対し算出比率を加算する.
-					iPlacyY = (int)((float)(iTopTmp + AdsManager.instance.C_AdsDeviceInfo.iAddMarginTop) * AdsManager.instance.C_AdsDeviceInfo.fRatioCalc);
+					iPlacyY = (int)((iTopTmp + AdsManager.instance.C_AdsDeviceInfo.iAddMarginTop) * AdsManager.instance.C_AdsDeviceInfo.fRatioCalc);
 				}
 				else
 				{
