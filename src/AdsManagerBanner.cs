@@ -106,13 +106,11 @@ public class AdsManagerBanner : MonoBehaviour
 				// division. Margin 20 at width 480 gives 30 - 20 = 10, then 10 / 4 = 2, so 22.
 				int	iAdjust	=	(int)( iMarginBottom * ( AdsManager.instance.C_AdsDeviceInfo.iWDensity / 320.0f ) ) - iMarginBottom;
 				iMarginBottom	+=	iAdjust / 4;
-				iAdjust			=	0;
 			}
 		//Topが0じゃ無い場合の調整
 			if( 0 < iMarginTop ) {
 				int	iAdjust	=	(int)( iMarginTop * ( AdsManager.instance.C_AdsDeviceInfo.iWDensity / 320.0f ) ) - iMarginTop;
 				iMarginTop		+=	iAdjust / 4;
-				iAdjust			=	0;
 			}
 		}
 
@@ -193,13 +191,11 @@ public class AdsManagerBanner : MonoBehaviour
 				if( 0 < iMarginBottom ) {
 					int	iAdjust	=	(int)( iMarginBottom * ( AdsManager.instance.C_AdsDeviceInfo.iWDensity / 320.0f ) ) - iMarginBottom;
 					iMarginBottom	+=	iAdjust / 4;
-					iAdjust			=	0;
 				}
 			//Topが0じゃ無い場合の調整
 				if( 0 < iMarginTop ) {
 					int	iAdjust	=	(int)( iMarginTop * ( AdsManager.instance.C_AdsDeviceInfo.iWDensity / 320.0f ) ) - iMarginTop;
 					iMarginTop		+=	iAdjust / 4;
-					iAdjust			=	0;
 				}
 
 				int	iAdjustWidth	=	AdsManager.instance.C_AdsDeviceInfo.iWDensity - 320;

@@ -185,7 +185,6 @@ public class AdsManagerIcon : MonoBehaviour
 		// 広告表示幅を取得して、(広告表示幅 - 端から端まで表示した場合の最大Icon表示幅)を算出する.
 
 		int x = 0;
-		int y = 0;
 
 		// 中央寄せの場合.
 		if(C_AdsDataIcon.E_AdsPosW == AdsDataClass.enumAdsPosW.CENTER)
